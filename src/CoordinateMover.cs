@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CoordinateMover : MonoBehaviour
+{
+    public CoordinateType Coordinates = CoordinateType.WORLD;
+
+    private void Start()
+    {
+        // Done once at start; later changes to Coordinates have no effect.
+        transform.localScale = Coords.Convert(transform.localScale, Coordinates);
+    }
+}

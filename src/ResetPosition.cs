@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class ResetPosition : MonoBehaviour {
+
+	public Rigidbody Rigidbody;
+
+    public BoolReference AffectPosition, AffectRotation;
+
+    private Vector3 initialPosition;
+    private Quaternion initialRotation;
+    private bool IsKinematic;
+
+    
+	/// <summary>
+	/// Must run before Reset; otherwise Reset moves the object to the origin with no rotation.
+	/// </summary>
+	public void Initialize()
+	{
+        initialRotation = transform.rotation;
+        initialPosition = transform.position;
+        if (Rigidbody)
+        {
+			IsKinematic = Rigidbody.isKinematic;
+        }
+	}
+	
+	public void Reset()
+    {
+        if (AffectPosition)
+        {
+            transform.position = initialPosition;
+        } 
+        if (AffectRotation)
+        {
+            transform.rotation = initialRotation;
+        }
+        // Velocity is cleared so the body does not keep moving from the reset pose.
+        if (Rigidbody)
+        {
+            Rigidbody.velocity = Vector3.zero;
+            Rigidbody.isKinematic = IsKinematic;
+        }
+	}
+}
