@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The stand-in engine is static state: each test destroys every object it made, and forgets the
+/// saved values, when it ends.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+    public void Dispose()
+    {
+        foreach (var obj in Resources.FindObjectsOfTypeAll<GameObject>())
+        {
+            obj.SetActive(false);
+        }
+        foreach (var obj in Resources.FindObjectsOfTypeAll<UnityEngine.Object>())
+        {
+            UnityEngine.Object.Destroy(obj);
+        }
+        Engine.Step(0);
+        PlayerPrefs.DeleteAll();
+    }
+
+    /// <summary>What Debug.Log printed while act ran.</summary>
+    protected static string Logged(Action act)
+    {
+        var previous = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(previous);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>Sets a serialized field that the scripts keep protected, as the serializer does.</summary>
+    protected static void SetField(object target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var info = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    protected static GameEvent Event(string name = "Event")
+    {
+        return Engine.Load<GameEvent>(e => e.name = name);
+    }
+}
