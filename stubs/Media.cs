@@ -21,6 +21,11 @@ namespace UnityEngine
         [SerializeField]
         Keyframe[] keys;
 
+        public AnimationCurve()
+            : this(new Keyframe[0])
+        {
+        }
+
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys;

@@ -546,6 +546,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject obj, bool active)
         {
+            var children = Enumerable.Range(0, obj.transform.childCount).Select(obj.transform.GetChild).ToList();
             foreach (var behaviour in obj.components.OfType<MonoBehaviour>().ToList())
             {
                 if (active)
@@ -557,12 +558,11 @@ namespace UnityEngine
                     Send(behaviour, "OnDisable");
                 }
             }
-            for (int i = 0; i < obj.transform.childCount; i++)
+            foreach (var child in children)
             {
-                var child = obj.transform.GetChild(i).gameObject;
-                if (child.activeSelf)
+                if (child.gameObject.activeSelf)
                 {
-                    ActivationChanged(child, active);
+                    ActivationChanged(child.gameObject, active);
                 }
             }
         }
@@ -642,7 +642,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsNotSerialized)
+                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly)
                     {
                         yield return field;
                     }
