@@ -3,12 +3,11 @@ using UnityEngine;
 public static class D
 {
     /// <summary>
-    /// The trailing text is " (a, b)". With no extra objects it is only " (", since the closing
-    /// bracket is appended with the last item.
+    /// The trailing text is " (a, b)". With no extra objects nothing follows the message.
     /// </summary>
     public static void L(this object obj,string color = "red",params object[] objects)
     {
-        var objs = " (";
+        var objs = objects.Length > 0 ? " (" : "";
         for (int i = 0; i < objects.Length; i++)
         {
             objs += objects[i];
