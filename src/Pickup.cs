@@ -52,8 +52,8 @@ public class Pickup : MonoBehaviour {
                 // Disabled so the trigger cannot fire again while waiting to die; needs a
                 // BoxCollider, not just any Collider.
                 GetComponent<BoxCollider>().enabled = false;
-                // A fixed 10 is scored here; Points and ScoreEvent are not used.
-                ScriptableSingleton<ScoringSystem>.Instance.Score(10);
+                // Points is scored through the ScoringSystem asset; ScoreEvent is not used.
+                ScriptableSingleton<ScoringSystem>.Instance.Score(Points);
             }
             else
             {
