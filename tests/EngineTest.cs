@@ -58,6 +58,17 @@ public abstract class EngineTest : IDisposable
         throw new ArgumentException(field);
     }
 
+    /// <summary>A component on a new object, its fields set before it wakes.</summary>
+    protected static T Make<T>(Action<T> set = null) where T : MonoBehaviour
+    {
+        var owner = new GameObject(typeof(T).Name);
+        owner.SetActive(false);
+        var component = owner.AddComponent<T>();
+        set?.Invoke(component);
+        owner.SetActive(true);
+        return component;
+    }
+
     protected static GameEvent Event(string name = "Event")
     {
         return Engine.Load<GameEvent>(e => e.name = name);
