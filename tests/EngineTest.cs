@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -67,6 +69,32 @@ public abstract class EngineTest : IDisposable
         set?.Invoke(component);
         owner.SetActive(true);
         return component;
+    }
+
+    /// <summary>The names of the events raised, in order.</summary>
+    protected static List<string> Heard(params GameEvent[] events)
+    {
+        var heard = new List<string>();
+        foreach (var gameEvent in events)
+        {
+            gameEvent.Event += () => heard.Add(gameEvent.name);
+        }
+        return heard;
+    }
+
+    /// <summary>A template object kept under an inactive holder, as a prefab is.</summary>
+    protected static GameObject Prefab(string name)
+    {
+        var holder = new GameObject();
+        holder.SetActive(false);
+        var template = new GameObject(name);
+        template.transform.SetParent(holder.transform);
+        return template;
+    }
+
+    protected static List<GameObject> Named(string name)
+    {
+        return Resources.FindObjectsOfTypeAll<GameObject>().Where(g => g.name == name).ToList();
     }
 
     protected static GameEvent Event(string name = "Event")
