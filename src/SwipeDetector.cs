@@ -46,7 +46,7 @@ public class SwipeDetector : MonoBehaviour
                 diff.Normalize();
 
                 //horizontal
-                var angle = Mathf.Acos(Vector2.Dot(diff, Vector2.left)) * Mathf.Rad2Deg;
+                var angle = Mathf.Acos(Vector2.Dot(diff, Vector2.right)) * Mathf.Rad2Deg;
                 if (angle < MaxAngleDiff)
                 {
                     SwipeRightEvent.Raise();
