@@ -581,9 +581,9 @@ namespace UnityEngine
                     KillComponent(component);
                 }
                 gameObject.transform.SetParent(null);
-                foreach (var component in all)
+                foreach (var owner in all.Select(c => c.gameObject).Distinct())
                 {
-                    MarkDestroyed(component.gameObject);
+                    MarkDestroyed(owner);
                 }
             }
             else if (obj is Component component)
@@ -593,13 +593,13 @@ namespace UnityEngine
             }
             else
             {
-                if (obj is ScriptableObject asset && asset.enabledAsset)
+                if (obj is ScriptableObject asset)
                 {
-                    Send(asset, "OnDisable");
-                }
-                if (obj is ScriptableObject)
-                {
-                    Send(obj, "OnDestroy");
+                    if (asset.enabledAsset)
+                    {
+                        Send(asset, "OnDisable");
+                    }
+                    Send(asset, "OnDestroy");
                 }
                 MarkDestroyed(obj);
             }
@@ -632,8 +632,6 @@ namespace UnityEngine
         {
             obj.destroyed = true;
             Object.Live.Remove(obj);
-            Invokes.RemoveAll(i => i.Owner == null);
-            Routines.RemoveAll(r => r.Owner == null);
         }
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)
