@@ -7,8 +7,9 @@ public class BankSystem : ScriptableSingleton<BankSystem>
     public IntReference CurrentBank;
     public IntEvent ScoreEvent;
 
-    private void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         ScoreEvent.Event += Score;
         // The larger of the saved and in-asset values is kept, so the bank never drops on load.
         CurrentBank.Value = Mathf.Max(PlayerPrefs.GetInt(BANK_KEY, 0), CurrentBank.Value);
@@ -16,8 +17,7 @@ public class BankSystem : ScriptableSingleton<BankSystem>
 
     private void OnDisable()
     {
-        // This calls an empty base method. OnEnable above does not call base, so the
-        // unload-protection flag is not set here.
+        // This calls an empty base method.
         base.OnDisable();
         ScoreEvent.Event -= Score;
     }

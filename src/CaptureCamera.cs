@@ -54,6 +54,9 @@ public class CaptureCamera : MonoBehaviour {
             texture.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
             // Apply uploads the read pixels to the GPU; without it the texture does not show them.
             texture.Apply();
+            // Back to the screen, so the camera stops rendering offscreen after the grab.
+            RenderTexture.active = null;
+            CaptureCam.targetTexture = null;
             grab = false;
         }
     }

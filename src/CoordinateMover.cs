@@ -7,6 +7,6 @@ public class CoordinateMover : MonoBehaviour
     private void Start()
     {
         // Done once at start; later changes to Coordinates have no effect.
-        transform.localScale = Coords.Convert(transform.localScale, Coordinates);
+        transform.position = Coords.Convert(transform.position, Coordinates);
     }
 }

@@ -85,9 +85,8 @@ public class FollowTarget : MonoBehaviour
         float multiplier = Curve.Evaluate(Mathf.Clamp01(distTarget / distSegment));
 
         Origin = (1 - multiplier) * Origin + multiplier * NextOrigin;
-        // The blended direction is not normalized, so it is shorter than 1 midway between two
-        // diverging lines.
-        Direction = (1 - multiplier) * Direction + multiplier * NextDirection;
+        // Normalized again, since the projection below needs a unit direction.
+        Direction = ((1 - multiplier) * Direction + multiplier * NextDirection).normalized;
 
         Vector3 targ = GetNearestPointToLine(Target.position,true) + Vector3.up * PositionOffset.y;
 

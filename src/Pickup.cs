@@ -36,6 +36,7 @@ public class Pickup : MonoBehaviour {
                 audioSource.Play();
                 // The delay lets the collect sound and animation play before the object goes.
                 Invoke("Die", 0.483f);
+                GetComponent<BoxCollider>().enabled = false;
             } else
             {
                 Die();

@@ -89,9 +89,9 @@ public class ProgressionWidget : MonoBehaviour
 
     void UpdateProgressionBar()
     {
-        fillSlider.value = CurrentXP;
         fillSlider.minValue = XPLevels[CurrentXPLevel];
         fillSlider.maxValue = XPLevels[NextXPLevel];
+        fillSlider.value = CurrentXP;
         NextXPRequirement.Value = fillSlider.maxValue;
 
         // The level-up is detected only once XP strictly exceeds the next threshold. Exactly equal

@@ -34,10 +34,12 @@ public class ResetPosition : MonoBehaviour {
         {
             transform.rotation = initialRotation;
         }
-        // Velocity is cleared so the body does not keep moving from the reset pose.
+        // Velocity and spin are cleared so the body does not keep moving or turning from the reset
+        // pose.
         if (Rigidbody)
         {
             Rigidbody.velocity = Vector3.zero;
+            Rigidbody.angularVelocity = Vector3.zero;
             Rigidbody.isKinematic = IsKinematic;
         }
 	}

@@ -13,8 +13,9 @@ public class ScoringSystem : ScriptableSingleton<ScoringSystem>
     public GameEvent ResetScoreEvent;
     public GameEvent OnNewHighScore;
 
-    private void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         ScoreEvent.Event += Score;
         ResetScoreEvent.Event += ResetScore;
 

@@ -153,7 +153,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
+        public Vector3 velocity, angularVelocity;
         public bool isKinematic;
         public float mass = 1;
 

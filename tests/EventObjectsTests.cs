@@ -134,7 +134,7 @@ public class EventObjectsTests : EngineTest
 		var capture = Make<CaptureCamera>(c => { c.gameObject.AddComponent<Camera>().backgroundColor = red; c.CaptureScreenEvent = Event(); c.texture = new Texture2D(2, 2); c.renderTexture = new RenderTexture(2, 2); });
 		capture.CaptureScreenEvent.Raise();
 		Engine.Step(0.1f);
-		Assert.Same(capture.renderTexture, capture.CaptureCam.targetTexture);
+		Assert.Null(capture.CaptureCam.targetTexture ?? RenderTexture.active);
 		Assert.Equal(red, capture.texture.GetPixel(1, 1));
 		capture.CaptureCam.backgroundColor = new Color(0, 1, 0);
 		Engine.Step(0.1f);

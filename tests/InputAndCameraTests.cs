@@ -119,6 +119,13 @@ public class InputAndCameraTests : EngineTest
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
 		Assert.Single(heard);
+		follow.Curve = new AnimationCurve(new Keyframe(0, 0.5f));
+		follow.NextStartOfLine = follow.DefaultStart;
+		follow.NextEndOfLine = target;
+		target.position = new Vector3(4, 0, 0);
+		follow.TransitionLerp.Value = 1;
+		Engine.Step(0.1f);
+		Assert.Equal(new Vector3(2, 2, 2), follow.transform.position);
 		follow.GetComponent<ResetPosition>().Reset();
 		Assert.Equal(new Vector3(4, 0, 0), follow.transform.position);
 	}
@@ -131,10 +138,10 @@ public class InputAndCameraTests : EngineTest
 		var turned = Quaternion.Euler(0, 90, 0);
 		reset.transform.position = new Vector3(5, 5, 5);
 		reset.transform.rotation = turned;
-		reset.Rigidbody.velocity = new Vector3(1, 0, 0);
+		reset.Rigidbody.velocity = reset.Rigidbody.angularVelocity = new Vector3(1, 0, 0);
 		reset.Rigidbody.isKinematic = false;
 		reset.Reset();
-		Assert.Equal((new Vector3(1, 2, 3), turned, Vector3.zero, true), (reset.transform.position, reset.transform.rotation, reset.Rigidbody.velocity, reset.Rigidbody.isKinematic));
+		Assert.Equal((new Vector3(1, 2, 3), turned, Vector3.zero, true), (reset.transform.position, reset.transform.rotation, reset.Rigidbody.velocity + reset.Rigidbody.angularVelocity, reset.Rigidbody.isKinematic));
 		reset.AffectRotation.Value = true;
 		reset.Reset();
 		Assert.Equal(Quaternion.identity, reset.transform.rotation);
@@ -146,9 +153,9 @@ public class InputAndCameraTests : EngineTest
 		var camera = MainCamera();
 		camera.transform.position = new Vector3(1, 1, -10);
 		Input.mousePosition = new Vector3(1440, 810, 0);
-		var mover = Make<CoordinateMover>(m => m.transform.localScale = new Vector3(960, 540, 2));
+		var mover = Make<CoordinateMover>(m => m.transform.position = new Vector3(960, 540, 2));
 		Engine.Step(0.1f);
-		Assert.Equal(new Vector3(1, 1, -8), mover.transform.localScale);
+		Assert.Equal(new Vector3(1, 1, -8), mover.transform.position);
 		Assert.Equal(Input.mousePosition, Coords.GetMousePosition(CoordinateType.Screen));
 		Assert.Equal(camera.ScreenToWorldPoint(Input.mousePosition), Coords.GetMousePosition(CoordinateType.World));
 		Assert.Equal(new Vector3(960, 540, 0), new Vector3(1, 1, 0).Convert(CoordinateType.Screen));

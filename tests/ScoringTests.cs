@@ -17,7 +17,7 @@ public class ScoringTests : EngineTest
 		PlayerPrefs.SetInt("highscore_key", 5);
 		var scoring = LoadScoring();
 		var announced = Heard(scoring.OnNewHighScore);
-		Assert.Equal(5, scoring.HighScore.Value);
+		Assert.Equal((5, HideFlags.DontUnloadUnusedAsset), (scoring.HighScore.Value, scoring.hideFlags));
 		scoring.ScoreEvent.Raise(3);
 		Assert.Equal((3, 5, false), (scoring.CurrentPoints.Value, scoring.HighScore.Value, scoring.WasHighscore.Value));
 		scoring.ScoreEvent.Raise(4);
@@ -36,7 +36,7 @@ public class ScoringTests : EngineTest
 		PlayerPrefs.SetInt("bank_key", 50);
 		var scoreEvent = Engine.Load<IntEvent>(null);
 		var bank = Engine.Load<BankSystem>(b => { b.ScoreEvent = scoreEvent; b.CurrentBank.Value = 20; });
-		Assert.Equal(50, bank.CurrentBank.Value);
+		Assert.Equal((50, HideFlags.DontUnloadUnusedAsset), (bank.CurrentBank.Value, bank.hideFlags));
 		scoreEvent.Raise(5);
 		Assert.Equal(55, PlayerPrefs.GetInt("bank_key"));
 		Object.Destroy(bank);
@@ -95,7 +95,7 @@ public class ScoringTests : EngineTest
 		plain.SendMessage("OnTriggerEnter", other);
 		killed.KillEvent.Raise();
 		Engine.Step(0.1f);
-		Assert.Equal((2, true, null), (entered, unfiltered.audioSource.isPlaying, unfiltered.anim.PlayedState));
+		Assert.Equal((2, true, null, false), (entered, unfiltered.audioSource.isPlaying, unfiltered.anim.PlayedState, unfiltered.GetComponent<BoxCollider>().enabled));
 		Assert.True(unfiltered && !plain && !killed);
 		Engine.Step(0.4f);
 		Assert.False(unfiltered);

@@ -54,12 +54,9 @@ public class ScreensTests : EngineTest
 		var on = new GameObject();
 		var off = new GameObject();
 		var toggle = Make<AudioToggle>(t => { t.IsAudioActive.Value = true; t.AudioOnObject = on; t.AudioOffObject = off; });
-		Assert.True(on.activeSelf);
-		Assert.False(off.activeSelf);
+		Assert.True(on.activeSelf && !off.activeSelf);
 		toggle.OnPressed();
-		Assert.False(toggle.IsAudioActive.Value);
-		Assert.False(on.activeSelf);
-		Assert.True(off.activeSelf);
+		Assert.True(!toggle.IsAudioActive.Value && !on.activeSelf && off.activeSelf);
 		var bare = Make<AudioToggle>();
 		bare.OnPressed();
 		Assert.True(bare.IsAudioActive.Value);
@@ -80,13 +77,11 @@ public class ScreensTests : EngineTest
 	{
 		var controller = Make<AudioListenerController>(c => { c.Volume.Value = 0.25f; c.IsPaused.Value = true; });
 		Engine.Step(0.1f);
-		Assert.Equal(0.25f, AudioListener.volume);
-		Assert.True(AudioListener.pause);
+		Assert.Equal((0.25f, true), (AudioListener.volume, AudioListener.pause));
 		controller.Volume.Value = 1;
 		controller.IsPaused.Value = false;
 		Engine.Step(0.1f);
-		Assert.Equal(1, AudioListener.volume);
-		Assert.False(AudioListener.pause);
+		Assert.Equal((1f, false), (AudioListener.volume, AudioListener.pause));
 	}
 
 	[Fact]

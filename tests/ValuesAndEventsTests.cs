@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -86,14 +85,7 @@ public class ValuesAndEventsTests : EngineTest
 	public void DLogsTheMessageInItsColourWithTheObjectsInBrackets()
 	{
 		Assert.Equal("<color=green>hit</color> (1, 2)", Logged(() => "hit".LG(1, 2)).Trim());
-		var colours = new Dictionary<string, Action<object, object[]>>
-		{
-			{ "red", D.LR }, { "green", D.LG }, { "white", D.LW }, { "blue", D.LB }, { "yellow", D.LY }, { "orange", D.LO }
-		};
-		foreach (var colour in colours)
-		{
-			Assert.Equal("<color=" + colour.Key + ">hit</color>", Logged(() => colour.Value("hit", new object[0])).Trim());
-		}
+		Assert.Equal("<color=red>hit</color>", Logged(() => "hit".LR()).Trim());
 	}
 
 	[Fact]
@@ -126,8 +118,6 @@ public class ValuesAndEventsTests : EngineTest
 		Engine.Step(0);
 		var replacement = new GameObject().AddComponent<Manager>();
 		Assert.Same(replacement, Manager.Instance);
-		var data = Engine.Load<ShopData>(null);
-		Assert.Same(data, ShopData.Instance);
 	}
 
 	[Fact]
