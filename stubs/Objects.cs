@@ -467,7 +467,7 @@ namespace UnityEngine
             }
             foreach (var camera in Object.Live.OfType<Camera>().ToList())
             {
-                if (camera && camera.enabled && camera.gameObject.activeInHierarchy)
+                if (IsRunning(camera))
                 {
                     camera.Render();
                     camera.gameObject.SendMessage("OnPostRender");
@@ -487,7 +487,8 @@ namespace UnityEngine
             return Object.Live.OfType<MonoBehaviour>().ToList();
         }
 
-        static bool IsRunning(MonoBehaviour behaviour)
+        /// <summary>Alive, enabled and on an object active in the hierarchy.</summary>
+        internal static bool IsRunning(Behaviour behaviour)
         {
             return behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
@@ -538,7 +539,7 @@ namespace UnityEngine
                 behaviour.awoken = true;
                 Send(behaviour, "Awake");
             }
-            if (behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+            if (IsRunning(behaviour))
             {
                 Send(behaviour, "OnEnable");
             }
@@ -619,7 +620,7 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour behaviour && behaviour.awoken && !behaviour.destroyed)
             {
-                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+                if (IsRunning(behaviour))
                 {
                     Send(behaviour, "OnDisable");
                 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         {
             get
             {
-                return Object.Live.OfType<Camera>().FirstOrDefault(c => c && c.enabled && c.gameObject.activeInHierarchy && c.tag == "MainCamera");
+                return Object.Live.OfType<Camera>().FirstOrDefault(c => Engine.IsRunning(c) && c.tag == "MainCamera");
             }
         }
 

@@ -252,11 +252,6 @@ namespace UnityEngine
             get { return new Vector2(0, 0); }
         }
 
-        public static Vector2 left
-        {
-            get { return new Vector2(-1, 0); }
-        }
-
         public static Vector2 right
         {
             get { return new Vector2(1, 0); }
