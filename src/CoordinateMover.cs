@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CoordinateMover : MonoBehaviour
 {
-    public CoordinateType Coordinates = CoordinateType.WORLD;
+    public CoordinateType Coordinates = CoordinateType.World;
 
     private void Start()
     {

@@ -1,11 +1,8 @@
 /// <summary>
-/// Where a point lives: Coords names the members Screen and World, FollowMouse and CoordinateMover
-/// SCREEN and WORLD; both spellings are the same values.
+/// Where a point lives: on the screen in pixels or in the world.
 /// </summary>
 public enum CoordinateType
 {
     Screen,
-    World,
-    SCREEN = Screen,
-    WORLD = World
+    World
 }

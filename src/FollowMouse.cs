@@ -3,11 +3,11 @@ using UnityEngine;
 public class FollowMouse : MonoBehaviour
 {
     /// <summary>
-    /// Margin in pixels, used only in SCREEN mode, that keeps the object off the screen edges.
+    /// Margin in pixels, used only in Screen mode, that keeps the object off the screen edges.
     /// </summary>
     public FloatReference playableAreaBuffer;
 
-    public CoordinateType Coordinates = CoordinateType.WORLD;
+    public CoordinateType Coordinates = CoordinateType.World;
     private Vector3 lastPos, delta, initPos;
     private bool detectedMouseDown, canMove = true;
 
@@ -54,8 +54,8 @@ public class FollowMouse : MonoBehaviour
         float x = transform.position.x;
         float y = transform.position.y ;
 
-        // In WORLD mode no clamping happens.
-        if (Coordinates == CoordinateType.SCREEN)
+        // In World mode no clamping happens.
+        if (Coordinates == CoordinateType.Screen)
         {
             if (transform.position.x < playableAreaBuffer)
             {

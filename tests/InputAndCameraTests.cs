@@ -49,7 +49,7 @@ public class InputAndCameraTests : EngineTest
 		Engine.Step(0.1f);
 		var target = camera.ScreenToWorldPoint(Input.mousePosition);
 		Assert.Equal(new Vector3(target.x / 2, target.y / 2, 0), mover.transform.position);
-		mover.Coordinates = CoordinateType.SCREEN;
+		mover.Coordinates = CoordinateType.Screen;
 		mover.transform.position = Input.mousePosition = new Vector3(1900, 20, 0);
 		Engine.Step(0.1f);
 		Input.SetMouseButton(false);
