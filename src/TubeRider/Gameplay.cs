@@ -34,7 +34,7 @@ namespace TubeRider
         }
 
 
-        void HANDLENEXT()
+        void HandleNextPlatform()
         {
 
         }
@@ -91,16 +91,16 @@ namespace TubeRider
 
                 lastStart += newDelta;
 
-                var newPlatform = currentPlatform.GetEndpointUltimate() - currentPlatform.GetEndPoint();
-                var dist = newPlatform.magnitude;
+                var gap = currentPlatform.GetEndpointUltimate() - currentPlatform.GetEndPoint();
+                var dist = gap.magnitude;
                 // For example, 25 platforms with a max of 50 gives 0.5. The result is clamped to
                 // [0, 1].
-                PROGRESSION.Value = Mathf.Clamp(numPlat / (float)ProgressionMax, 0, 1f);
+                PROGRESSION.Value = Mathf.Clamp(numPlat / ProgressionMax, 0, 1f);
                 // The gap follows the Endpoint→EndpointU direction of the previous platform. Its
                 // length is that distance times the curve value, e.g. 3 × 1.5 = 4.5.
-                newPlatform = newPlatform.normalized * platDistCurve.Evaluate(PROGRESSION);
-                newPlatform *= dist;
-                lastStart += newPlatform;
+                gap = gap.normalized * platDistCurve.Evaluate(PROGRESSION);
+                gap *= dist;
+                lastStart += gap;
             }
 
             var platform = PlatformPool.TryProduce(lastStart, new Quaternion());
@@ -108,7 +108,7 @@ namespace TubeRider
 
             if (setRotation)
             {
-                var offsetAmount = (float)RandomOffset * rotCurve.Evaluate(PROGRESSION);
+                var offsetAmount = RandomOffset * rotCurve.Evaluate(PROGRESSION);
                 offsetAmount = 20;
                 platform.transform.localRotation = Quaternion.Euler(0, Random.Range(-offsetAmount, offsetAmount), 0);
             }

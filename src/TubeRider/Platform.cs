@@ -18,28 +18,28 @@ namespace TubeRider
         Transform nextEnd;
 
         bool landed;
-        RotateWithAxis RWA;
+        RotateWithAxis nextRotator;
 
-        public void SetNextRotator(RotateWithAxis rwa)
+        public void SetNextRotator(RotateWithAxis rotator)
         {
-            RWA = rwa;
+            nextRotator = rotator;
         }
 
         void Awake()
         {
-            OnNextPLAT.Event += HANDLENEXT;
+            OnNextPLAT.Event += HandleNextPlatform;
         }
 
         private void OnDestroy()
         {
-            OnNextPLAT.Event -= HANDLENEXT;
+            OnNextPLAT.Event -= HandleNextPlatform;
         }
 
-        void HANDLENEXT()
+        void HandleNextPlatform()
         {
             // Only a platform whose own rotator runs, i.e. one that was landed on, starts the
             // linked next rotator.
-            if (RWA && Rotator.enabled)
+            if (nextRotator && Rotator.enabled)
             {
                 StartCoroutine(EnableNext());
             }
@@ -49,7 +49,7 @@ namespace TubeRider
         {
             // The next rotator is enabled one frame after the event, not during it.
             yield return null;
-            RWA.enabled = true;
+            nextRotator.enabled = true;
         }
 
 
@@ -63,7 +63,7 @@ namespace TubeRider
                 // reused platforms.
                 if (!landed)
                 {
-                    var vfx = GameObject.Instantiate(LandingVFX, 
+                    GameObject.Instantiate(LandingVFX, 
                         player.transform.position, Quaternion.Euler(90, 0, 0));
                     OnScore.Raise(Points);
                 }
