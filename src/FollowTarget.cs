@@ -22,7 +22,7 @@ public class FollowTarget : MonoBehaviour
 
     private Vector3 initialOffset, lookAtPoint, Origin, Direction, NextOrigin, NextDirection;
 
-    private Transform calledit;
+    private Transform raisedForEndOfLine;
     private bool newTarget;
     private Transform oldEndOfLine;
     private Vector3 targPosForlerp;
@@ -71,11 +71,11 @@ public class FollowTarget : MonoBehaviour
         float distSegment = Vector3.Distance(StartOfLine.position, EndOfLine.position);
         float distTarget = Vector3.Distance(StartOfLine.position, Target.position);
 
-        // Raised once per segment when the target passes the end; calledit stops it repeating
-        // every frame.
-        if (distTarget / distSegment > 1 && calledit != EndOfLine)
+        // Raised once per segment when the target passes the end; raisedForEndOfLine stops it
+        // repeating every frame.
+        if (distTarget / distSegment > 1 && raisedForEndOfLine != EndOfLine)
         {
-            calledit = EndOfLine;
+            raisedForEndOfLine = EndOfLine;
 
             NEXTPLAT.Raise();
         }
@@ -102,14 +102,14 @@ public class FollowTarget : MonoBehaviour
 
     public Vector3 GetNearestPointToLine(Vector3 point, bool isPosition)
     {
-        Vector3 lhs = Origin - point;
+        Vector3 toOrigin = Origin - point;
         // The part of the offset to Origin that is perpendicular to Direction; adding it moves the
         // point onto the line.
-        Vector3 vector3 = lhs - Vector3.Dot(lhs, Direction) * Direction;
+        Vector3 toLine = toOrigin - Vector3.Dot(toOrigin, Direction) * Direction;
 
         float offset = isPosition ? PositionOffset.x : LookOffset.x;
 
         // Then moved back along the line by the X offset, so a positive X stays behind the target.
-        return point + vector3 - (Direction * offset);
+        return point + toLine - (Direction * offset);
     }
 }
