@@ -15,13 +15,11 @@ public class ShopItemCell : MonoBehaviour
         this.item = item;
         NameText.text = item.Name;
         // NextPrice is read only below the last level, since it indexes Prices at Level + 1.
-        ButtonText.text = item.IsLastLevel == true ? "Max Level" : item.NextPrice.ToString();
+        ButtonText.text = item.IsLastLevel ? "Max Level" : item.NextPrice.ToString();
 
         // Affordability is fixed when the cell is built. A later change in Money does not update
         // the button.
-        var interactable = item.IsLastLevel ? false : Data.Money >= item.NextPrice;
-
-        Button.interactable = interactable;
+        Button.interactable = item.IsLastLevel ? false : Data.Money >= item.NextPrice;
     }
 
     public void OnPressed()

@@ -84,8 +84,7 @@ public  abstract class VariableReference<T, T2> where T2 : VariableObject<T>
             }
             // The value is read before UseScriptable flips, so this copies the local value, not
             // the asset's old one.
-            T value = reference.Value;
-            reference.scriptable.Value = value;
+            reference.scriptable.Value = reference.Value;
             reference.UseScriptable = true;
         }
         return reference.scriptable;
