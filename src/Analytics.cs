@@ -6,8 +6,6 @@ public class Analytics : MonoBehaviour
 	// Awake function from Unity's MonoBehavior
 	void Awake()
 	{
-		// WebGL ignores the usual frame pacing, so a fixed 60 keeps frame timing steady in the
-		// browser.
 		if (Application.platform == RuntimePlatform.WebGLPlayer)
 		{
 			// The WebGL platform will emulate the target frame rate, so we force target framerate to 60.

@@ -52,9 +52,9 @@ public abstract class LayoutList<T> : MonoBehaviour
     /// </summary>
     public void RePopulate()
     {
-        foreach (var layout in cells)
+        foreach (var cell in cells)
         {
-            layout.ReConfigure();
+            cell.ReConfigure();
         }
     }
 

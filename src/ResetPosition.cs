@@ -8,7 +8,7 @@ public class ResetPosition : MonoBehaviour {
 
     private Vector3 initialPosition;
     private Quaternion initialRotation;
-    private bool IsKinematic;
+    private bool initialIsKinematic;
 
     
 	/// <summary>
@@ -20,7 +20,7 @@ public class ResetPosition : MonoBehaviour {
         initialPosition = transform.position;
         if (Rigidbody)
         {
-			IsKinematic = Rigidbody.isKinematic;
+			initialIsKinematic = Rigidbody.isKinematic;
         }
 	}
 	
@@ -40,7 +40,7 @@ public class ResetPosition : MonoBehaviour {
         {
             Rigidbody.velocity = Vector3.zero;
             Rigidbody.angularVelocity = Vector3.zero;
-            Rigidbody.isKinematic = IsKinematic;
+            Rigidbody.isKinematic = initialIsKinematic;
         }
 	}
 }

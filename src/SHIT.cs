@@ -28,11 +28,11 @@ public class SHIT : MonoBehaviour
         Canvas.gameObject.SetActive(true);
         Canvas.enabled = true;
         HighscoreUI.SetActive(WasHighscore);
-        foreach (var i in hideonhs)
+        foreach (var hiddenObject in hideonhs)
         {
             // Each listed object is shown only when the run did not set a high score, the reverse
             // of HighscoreUI.
-            i.SetActive(!WasHighscore);
+            hiddenObject.SetActive(!WasHighscore);
         }
 
     }
